@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Models
+{
+    public class BulkCreation
+    {
+        public string ErrorMessage { get; set; }
+
+        public bool IsSuccess { get; set; }
+
+        public List<CreationError> creationError { get; set; }
+    }
+}

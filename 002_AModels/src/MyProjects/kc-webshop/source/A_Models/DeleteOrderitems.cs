@@ -1,0 +1,10 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Models
+{
+    public class DeleteOrderitems
+    {
+        public int OrderItemID { get; set; }
+        public string OrderItemIdManual { get; set; }
+    }
+}

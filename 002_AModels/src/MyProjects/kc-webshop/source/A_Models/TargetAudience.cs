@@ -1,0 +1,8 @@
+namespace Models
+{
+    public class TargetAudience
+    {
+        public int Id { get; set; }
+        public string CustomerType { get; set; }
+    }
+}
