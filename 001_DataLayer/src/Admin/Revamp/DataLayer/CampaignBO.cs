@@ -622,7 +622,7 @@ namespace DataLayer
                         }
                     }
 
-                    product.ProductPrices = new ProductPrices().ProcessProductPreviewDataRows(
+                    product.ProductPrices = ProcessProductBlockPricesDataRows(
                         ProductionLinePrices.Where(x => x.Field<int>("ProductionLineID") == product.PriorityProductionLineID),
                         VATPercentageToInclude
                         );
