@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Text.RegularExpressions;
 using System.Web.Http;
@@ -32,7 +33,8 @@ namespace WebService.Controllers
                 message.Subject = Regex.Match(body, "<title>(.*)</title>").Groups[1].Value;
                 message.Body = body;
                 message.IsBodyHtml = true;
-                new SmtpClient().Send(message);
+                var settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                new SmtpClient { DeliveryMethod = settings.DeliveryMethod, PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation }.Send(message);
             }
         }
     }
