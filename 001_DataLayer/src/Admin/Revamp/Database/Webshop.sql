@@ -43,7 +43,7 @@ CREATE TABLE Product (
     ProductID INT AUTO_INCREMENT PRIMARY KEY,
     ProductIdManual VARCHAR(50),
     ProductName VARCHAR(200) NOT NULL,
-    SupplierID INT REFERENCES Supplier (SupplierID),
+    SupplierID INT NOT NULL REFERENCES Supplier (SupplierID),
     BrandId INT REFERENCES Brand (BrandId),
     ParentProductID INT REFERENCES Product (ProductID),
     StockParentProductID INT REFERENCES Product (ProductID),
@@ -290,6 +290,84 @@ BEGIN
     GROUP BY c.CampaignId
     ORDER BY c.CampaignId
     LIMIT Skip, PageSize;
+END //
+
+CREATE PROCEDURE CampaignProduct(IN CampaignId INT, IN CustomerID INT)
+BEGIN
+    DECLARE NumberOfProducts INT;
+    SELECT COUNT(*) INTO NumberOfProducts FROM CampaignProduct cp WHERE cp.CampaignId = CampaignId;
+    -- Table: the campaign
+    SELECT c.CampaignId, c.CampaignDesc, c.ValidFrom, c.ValidTo, c.CampaignName, NumberOfProducts
+    FROM Campaign c WHERE c.CampaignId = CampaignId;
+    -- Table1: its products, with the stock of their parent (a variant's parent or a stock parent)
+    SELECT cp.CampaignId, p.ProductID, p.ProductIdManual, s.QualityLevel AS SupplierQualityLevel, p.ParentProductID,
+        p.StockParentProductID, sp.DiscontinuedDate AS StockParentProductDiscontinuedDate, p.ProductName, p.SupplierID,
+        p.ImageName, p.ProductCardLabel, p.ProductUnitName, p.CurrencyCode, p.DeliveryWeeksFrom, p.DeliveryWeeksTo,
+        p.MinimumOrder, p.isInternalStockProduct, p.StockBalance, p.PriorityProductionLineID AS PriorityProductProductionLineID,
+        pl.ProductionDate, pl.DeliveryDate, pl.NearestDeliveryDate, COALESCE(pl.OrderedQuantity, 0) AS OrderedQuantity,
+        p.TransportationOriginCountryCode, co.CountryName AS TransportationOriginCountryName, p.isMarketingProduct,
+        IFNULL(p.BrandId, 0) AS BrandId, b.BrandName, parent.StockBalance AS ParentStockBalance,
+        parent.OnStockFromDate AS ParentOnStockFromDate, s.TreatDeliveryWeeksAsDaysForISPs, p.NewEndDate AS ProductNewEndDate,
+        p.DiscountEndDate AS ProductDiscountEndDate, p.DiscountPercentage AS ProductDiscountPercentage, p.VATPercentage
+    FROM CampaignProduct cp
+    JOIN Product p ON p.ProductID = cp.ProductID
+    JOIN Supplier s ON s.SupplierID = p.SupplierID
+    LEFT JOIN Product sp ON sp.ProductID = p.StockParentProductID
+    LEFT JOIN Product parent ON parent.ProductID = COALESCE(p.ParentProductID, p.StockParentProductID)
+    LEFT JOIN ProductionLine pl ON pl.ProductionLineID = p.PriorityProductionLineID
+    LEFT JOIN Country co ON co.CountryCode = p.TransportationOriginCountryCode
+    LEFT JOIN Brand b ON b.BrandId = p.BrandId
+    WHERE cp.CampaignId = CampaignId;
+    -- Table2: block prices of the products and of their parents
+    SELECT DISTINCT cp.CampaignId, pr.ProductID, pr.MinimumQuantity, pr.MaximumQuantity, pr.Price, pr.ProductPriceID
+    FROM CampaignProduct cp JOIN Product p ON p.ProductID = cp.ProductID
+    JOIN ProductPrice pr ON pr.ProductID IN (p.ProductID, p.ParentProductID)
+    WHERE cp.CampaignId = CampaignId
+    ORDER BY pr.ProductID, pr.MinimumQuantity;
+    -- Table3: the customer's fixed logos on these products
+    SELECT cp.CampaignId, f.ProductID, f.LogoTypeID, f.LogoPositionID, f.LogoMaxAreaID, f.NumberOfColors
+    FROM CampaignProduct cp JOIN CustomerProductFixedLogo f ON f.ProductID = cp.ProductID
+    WHERE cp.CampaignId = CampaignId AND f.CustomerID = CustomerID;
+    -- Table4: print prices of the blocks that each product is priced by
+    SELECT p.ProductID, pp.LogoTypeID, pp.LogoPositionID, pp.LogoMaxAreaID, pp.NumberOfColors, pp.isFixedLogo,
+        pp.ProductPriceID, pp.Price
+    FROM CampaignProduct cp JOIN Product p ON p.ProductID = cp.ProductID
+    JOIN ProductPrice pr ON pr.ProductID = COALESCE(p.ParentProductID, p.ProductID)
+    JOIN ProductPrintPrice pp ON pp.ProductPriceID = pr.ProductPriceID
+    WHERE cp.CampaignId = CampaignId;
+    -- Table5: prices of the products' production lines
+    SELECT cp.CampaignId, lp.ProductionLineID, lp.MinimumQuantity, lp.MaximumQuantity, lp.Price, lp.ProductionLinePriceID
+    FROM CampaignProduct cp JOIN Product p ON p.ProductID = cp.ProductID
+    JOIN ProductionLinePrice lp ON lp.ProductionLineID = p.PriorityProductionLineID
+    WHERE cp.CampaignId = CampaignId
+    ORDER BY lp.ProductionLineID, lp.MinimumQuantity;
+    -- Table6: print prices of those production line prices
+    SELECT lp.ProductionLineID, lpp.LogoTypeID, lpp.LogoPositionID, lpp.LogoMaxAreaID, lpp.NumberOfColors, lpp.isFixedLogo,
+        lpp.ProductionLinePriceID, lpp.Price
+    FROM CampaignProduct cp JOIN Product p ON p.ProductID = cp.ProductID
+    JOIN ProductionLinePrice lp ON lp.ProductionLineID = p.PriorityProductionLineID
+    JOIN ProductionLinePrintPrice lpp ON lpp.ProductionLinePriceID = lp.ProductionLinePriceID
+    WHERE cp.CampaignId = CampaignId;
+    -- Table7: the campaign's translations
+    SELECT t.CampaignId AS ObjectID, t.LanguageCode, t.Name, t.Description
+    FROM CampaignTranslation t WHERE t.CampaignId = CampaignId;
+    -- Table8: colours
+    SELECT pc.ProductID, pc.ColorName
+    FROM CampaignProduct cp JOIN ProductColor pc ON pc.ProductID = cp.ProductID
+    WHERE cp.CampaignId = CampaignId;
+    -- Table9: future stock of the products
+    SELECT fs.ProductID, fs.Date, fs.Value
+    FROM CampaignProduct cp JOIN ProductFutureStock fs ON fs.ProductID = cp.ProductID
+    WHERE cp.CampaignId = CampaignId;
+    -- Table10: future stock of their parents
+    SELECT DISTINCT fs.ProductID, fs.Date, fs.Value
+    FROM CampaignProduct cp JOIN Product p ON p.ProductID = cp.ProductID
+    JOIN ProductFutureStock fs ON fs.ProductID IN (p.ParentProductID, p.StockParentProductID)
+    WHERE cp.CampaignId = CampaignId;
+    -- Table11: downloads
+    SELECT d.ProductID, d.FileName
+    FROM CampaignProduct cp JOIN ProductDownload d ON d.ProductID = cp.ProductID
+    WHERE cp.CampaignId = CampaignId;
 END //
 
 CREATE PROCEDURE UserCampaign(IN UserId INT)
