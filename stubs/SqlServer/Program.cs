@@ -86,7 +86,7 @@ public static class Program
             string Field(int at, bool password = false)
             {
                 int offset = BitConverter.ToUInt16(p, at), length = BitConverter.ToUInt16(p, at + 2) * 2;
-                byte[] b = p.Skip(offset).Take(length).ToArray();
+                byte[] b = p.AsSpan(offset, length).ToArray();
                 if (password)
                     for (int i = 0; i < b.Length; i++) { int x = b[i] ^ 0xA5; b[i] = (byte)(((x & 0x0F) << 4) | (x >> 4)); }
                 return Encoding.Unicode.GetString(b);
@@ -216,7 +216,7 @@ public static class Program
         public int U16() { int v = BitConverter.ToUInt16(p, Pos); Pos += 2; return v; }
         public uint U32() { uint v = BitConverter.ToUInt32(p, Pos); Pos += 4; return v; }
         public string Text(int bytes) { string s = Encoding.Unicode.GetString(p, Pos, bytes); Pos += bytes; return s; }
-        byte[] Take(int n) { var b = p.Skip(Pos).Take(n).ToArray(); Pos += n; return b; }
+        byte[] Take(int n) { var b = p.AsSpan(Pos, n).ToArray(); Pos += n; return b; }
 
         public object Value()
         {
