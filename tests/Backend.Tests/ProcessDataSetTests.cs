@@ -105,7 +105,8 @@ namespace Backend.Tests
         {
             Product(1, "PriorityProductProductionLineID", 7, "OrderedQuantity", 250, "MinimumOrder", 100, "ProductionDate", DateTime.Now.Date.AddDays(3));
             Product(2, "PriorityProductProductionLineID", 8, "OrderedQuantity", 1500, "MinimumOrder", 100, "ProductionDate", DateTime.Now.Date.AddDays(30));
-            foreach (int line in new[] { 7, 8 })
+            Product(3, "PriorityProductProductionLineID", 9, "OrderedQuantity", 250, "MinimumOrder", null);
+            foreach (int line in new[] { 7, 8, 9 })
             {
                 ds.Tables["ProductionLinePrices"].Rows.Add(1, line, 1, 299, 1.00m, line * 10 + 1);
                 ds.Tables["ProductionLinePrices"].Rows.Add(1, line, 300, 999, 0.80m, line * 10 + 2);
@@ -125,6 +126,11 @@ namespace Backend.Tests
             Assert.Equal(100, lastBlock.NextPriceDropPercentage);
             Assert.Equal(0, lastBlock.NextPriceDropQuantity);
             Assert.False(lastBlock.LastChanceToOrder);
+
+            var noMinimumOrder = Result(3); // no ordered quantity plus MOQ: no next price drop to show
+            Assert.Null(noMinimumOrder.NextPriceDropPercentage);
+            Assert.Null(noMinimumOrder.NextPriceDropQuantity);
+            Assert.Equal(new[] { 1.25m, 1.00m, 0.75m }, noMinimumOrder.ProductPrices.Select(p => p.Price));
         }
 
         [Fact]
@@ -167,12 +173,16 @@ namespace Backend.Tests
         {
             Product(1, "DeliveryWeeksTo", 3);
             Product(2, "DeliveryWeeksTo", 3, "isInternalStockProduct", true, "TreatDeliveryWeeksAsDaysForISPs", true);
+            Product(3, "DeliveryWeeksTo", null);
             ds.Tables["ProductFutureStocks"].Rows.Add(1, DateTime.Now.Date.AddDays(-10), 20);
             ds.Tables["ProductFutureStocks"].Rows.Add(2, DateTime.Now.Date.AddDays(-10), 30);
+            ds.Tables["ProductFutureStocks"].Rows.Add(3, DateTime.Now.Date.AddDays(5), 40);
 
             Assert.Equal(20, Result(1).IncomingStockBalance);
             Assert.Equal(DateTime.Now.Date.AddDays(21), Result(1).IncomingStockDeliveryDate);
             Assert.Equal(DateTime.Now.Date.AddDays(3), Result(2).IncomingStockDeliveryDate);
+            Assert.Equal(40, Result(3).IncomingStockBalance); // no delivery weeks: the incoming stock without a delivery date
+            Assert.Null(Result(3).IncomingStockDeliveryDate);
         }
     }
 }

@@ -546,7 +546,7 @@ namespace DataLayer
                         {
                             product.ShowIncomingStock = true;
                             product.IncomingStockBalance = futureStockItem.Value;
-                            product.IncomingStockDeliveryDate = futureStockItem.Date.Value.AddDays(
+                            product.IncomingStockDeliveryDate = prd.DeliveryWeeksTo == null ? (DateTime?)null : futureStockItem.Date.Value.AddDays(
                                 (int)prd.DeliveryWeeksTo.Value
                                 * ((treatDeliveryWeeksAsDaysForISPs && prd.isInternalStockProduct.Value) ? 1 : 7));
                             break;
@@ -640,7 +640,7 @@ namespace DataLayer
                                 product.NextPriceDropPercentage = 100;
                                 product.NextPriceDropQuantity = 0;
                             }
-                            else
+                            else if (product.OrderedQuantityPlusMOQ != null)
                             {
                                 product.NextPriceDropPercentage = (int)Math.Truncate((decimal)product.OrderedQuantityPlusMOQ.Value / (currentPrice.MaximumQuantity.Value + 1) * 100M);
                                 product.NextPriceDropQuantity = (currentPrice.MaximumQuantity + 1) - product.OrderedQuantityPlusMOQ;
