@@ -7,7 +7,7 @@ set -e
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 PORT=${PORT:-8080} TDS_PORT=${TDS_PORT:-14330} DB_PORT=${DB_PORT:-13306} FCGI_PORT=${FCGI_PORT:-9080}
 DATA=${DATA:-$ROOT/.data} MAIL_DIR=${MAIL_DIR:-/tmp/webshop-mail}
-WEB="$ROOT/003_Controllers/src/WebService"
+WEB="$ROOT/WebService"
 PIDS=()
 stop() { kill "${PIDS[@]}" 2>/dev/null; wait "${PIDS[@]}" 2>/dev/null; exit 0; }
 trap stop INT TERM
@@ -25,7 +25,7 @@ SQL="mariadb --socket=$DATA/mysql.sock -uroot"
 if [ -z "$($SQL -N -e "SHOW DATABASES LIKE 'webshop'")" ]; then
   $SQL -e "CREATE DATABASE webshop; CREATE USER 'webshop'@'localhost' IDENTIFIED BY 'webshop';
            CREATE USER 'webshop'@'%' IDENTIFIED BY 'webshop'; GRANT ALL ON webshop.* TO 'webshop'@'localhost', 'webshop'@'%';"
-  $SQL webshop < "$ROOT/001_DataLayer/src/Admin/Revamp/Database/Webshop.sql"
+  $SQL webshop < "$ROOT/Database/Webshop.sql"
 fi
 
 dotnet "$ROOT/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" "$TDS_PORT" "127.0.0.1:$DB_PORT" > "$DATA/sqlserver.log" 2>&1 &
