@@ -230,13 +230,13 @@ namespace WebService.Controllers
         /// <summary>
         /// Create banner
         /// </summary>
-        /// <param name="objBanner1ListInfo"></param>
+        /// <param name="ObjBannerList"></param>
         /// <returns></returns>
         [HttpPost]
         [Route("api/{language_id}/Campaign/CreateBanner")]
-        public async Task<bool> CreateBanner(BannerList objBanner1ListInfo)
+        public async Task<bool> CreateBanner(BannerList ObjBannerList)
         {
-            int IsSuccess = await new CampaignBO().CreateBanner(objBanner1ListInfo);
+            int IsSuccess = await new CampaignBO().CreateBanner(ObjBannerList);
 
             if (IsSuccess > 0)
                 return true;
