@@ -499,35 +499,34 @@ namespace DataLayer
                 product.BrandName = row1["BrandName"].ToString();
                 product.ProductColors = new ProductColors().ProcessProductPreviewDataRows(ds.Tables["ProductColors"].Select(string.Format("ProductID = {0}", (int)row1["ProductID"])));
                 product.ProductDownloads = new Products().ProcessProductDownloads(ds.Tables["ProductDownloads"].Select(string.Format("ProductID = {0}", (int)row1["ProductID"])), null, null, false);
-                var prd = product;
-                if ((prd.ParentProductID == null && prd.StockParentProductID == null))
+                if (product.ParentProductID == null && product.StockParentProductID == null)
                 {
-                    prd.ProductFutureStock = new ProductFutureStock().ProcessProductDataRows(ds.Tables["ProductFutureStocks"].Select(string.Format("ProductID = {0}", prd.ProductID)), null, null, false);
+                    product.ProductFutureStock = new ProductFutureStock().ProcessProductDataRows(ds.Tables["ProductFutureStocks"].Select(string.Format("ProductID = {0}", product.ProductID)), null, null, false);
                 }
                 else
                 {
-                    prd.StockBalance = (row1["ParentStockBalance"] != DBNull.Value) ? (int?)row1["ParentStockBalance"] : null;
-                    prd.OnStockFromDate = (row1["ParentOnStockFromDate"] != DBNull.Value) ? (DateTime?)row1["ParentOnStockFromDate"] : null;
-                    if (prd.ParentProductID != null)
+                    product.StockBalance = (row1["ParentStockBalance"] != DBNull.Value) ? (int?)row1["ParentStockBalance"] : null;
+                    product.OnStockFromDate = (row1["ParentOnStockFromDate"] != DBNull.Value) ? (DateTime?)row1["ParentOnStockFromDate"] : null;
+                    if (product.ParentProductID != null)
                     {
-                        prd.ProductFutureStock = new ProductFutureStock().ProcessProductDataRows(ds.Tables["ParentProductFutureStocks"].Select(string.Format("ProductID = {0}", (int)row1["ParentProductID"])), null, null, false);
+                        product.ProductFutureStock = new ProductFutureStock().ProcessProductDataRows(ds.Tables["ParentProductFutureStocks"].Select(string.Format("ProductID = {0}", (int)row1["ParentProductID"])), null, null, false);
                     }
                     else
                     {
-                        if (prd.StockParentProductDiscontinuedDate != null && prd.StockParentProductDiscontinuedDate.Value.Date < DateTime.Now)
-                            prd.IsStockParentProductDiscontinued = true;
+                        if (product.StockParentProductDiscontinuedDate != null && product.StockParentProductDiscontinuedDate.Value.Date < DateTime.Now)
+                            product.IsStockParentProductDiscontinued = true;
 
-                        if (!prd.IsStockParentProductDiscontinued.Value)
+                        if (!product.IsStockParentProductDiscontinued.Value)
                         {
-                            prd.ProductFutureStock = new ProductFutureStock().ProcessProductDataRows(ds.Tables["ParentProductFutureStocks"].Select(string.Format("ProductID = {0}", (int)row1["StockParentProductID"])), null, null, false);
+                            product.ProductFutureStock = new ProductFutureStock().ProcessProductDataRows(ds.Tables["ParentProductFutureStocks"].Select(string.Format("ProductID = {0}", (int)row1["StockParentProductID"])), null, null, false);
                         }
                         else
                         {
-                            prd.ProductFutureStock = new List<Product_FutureStock>();
+                            product.ProductFutureStock = new List<Product_FutureStock>();
                         }
                     }
                 }
-                foreach (Product_FutureStock futureStockItem in prd.ProductFutureStock)
+                foreach (Product_FutureStock futureStockItem in product.ProductFutureStock)
                 {
                     if (futureStockItem.Date != null && futureStockItem.Date.Value.Date < DateTime.Now.Date)
                     {
@@ -537,23 +536,23 @@ namespace DataLayer
                 }
                 product.ShowIncomingStock = false;
 
-                if (prd.ProductFutureStock.Any())
+                if (product.ProductFutureStock.Any())
                 {
                     bool treatDeliveryWeeksAsDaysForISPs = (bool)row1["TreatDeliveryWeeksAsDaysForISPs"];
-                    foreach (Product_FutureStock futureStockItem in prd.ProductFutureStock)
+                    foreach (Product_FutureStock futureStockItem in product.ProductFutureStock)
                     {
                         if (futureStockItem.Date != null && futureStockItem.Value != null && futureStockItem.Value > 0)
                         {
                             product.ShowIncomingStock = true;
                             product.IncomingStockBalance = futureStockItem.Value;
-                            product.IncomingStockDeliveryDate = prd.DeliveryWeeksTo == null ? (DateTime?)null : futureStockItem.Date.Value.AddDays(
-                                (int)prd.DeliveryWeeksTo.Value
-                                * ((treatDeliveryWeeksAsDaysForISPs && prd.isInternalStockProduct.Value) ? 1 : 7));
+                            product.IncomingStockDeliveryDate = product.DeliveryWeeksTo == null ? (DateTime?)null : futureStockItem.Date.Value.AddDays(
+                                product.DeliveryWeeksTo.Value
+                                * ((treatDeliveryWeeksAsDaysForISPs && product.isInternalStockProduct.Value) ? 1 : 7));
                             break;
                         }
                     }
                 }
-                prd.ProductFutureStock = null;
+                product.ProductFutureStock = null;
                 // Determine if new product
                 if (row1["ProductNewEndDate"] != DBNull.Value && (DateTime)row1["ProductNewEndDate"] > DateTime.Now)
                 {
@@ -712,7 +711,7 @@ namespace DataLayer
                                 {
                                     var price = Utils.LinkRound(printPriceItem.Field<decimal>("Price"));
                                     var price_vat = price * (decimal)VATPercentageToInclude;
-                                    var price_vat_prec = price_vat / (decimal)PROD_PRICE_FIELD_MULTIPLIER_PERCENTAGE_PRECISION;
+                                    var price_vat_prec = price_vat / PROD_PRICE_FIELD_MULTIPLIER_PERCENTAGE_PRECISION;
 
                                     var price_new_vat = price + price_vat_prec;
 
@@ -751,8 +750,8 @@ namespace DataLayer
                     MaximumQuantity = (int)row1["MaximumQuantity"],
                     Price = (decimal)row1["Price"]
                 };
-                var price_vat = (decimal)productPrice.Price * (decimal)VATPercentageToInclude;
-                var price_vat_prec = price_vat / (decimal)PROD_PRICE_FIELD_MULTIPLIER_PERCENTAGE_PRECISION;
+                var price_vat = productPrice.Price * (decimal)VATPercentageToInclude;
+                var price_vat_prec = price_vat / PROD_PRICE_FIELD_MULTIPLIER_PERCENTAGE_PRECISION;
                 productPrice.Price += price_vat_prec;
                 productPrice.Price = Utils.LinkRound(productPrice.Price);
                 try
