@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Backend.Tests
 {
-    /// <summary>The rules of job 11, run on CampaignBO.ProcessDataSet with the 12 tables that the CampaignProduct procedure returns.</summary>
+    /// <summary>The rules of the campaign product list (GET api/{language_id}/CampaignProduct/{Campaignid}/{CustomerId}), run on CampaignBO.ProcessDataSet with the 12 tables that the CampaignProduct procedure returns.</summary>
     public class ProcessDataSetTests
     {
         readonly DataSet ds = new DataSet();

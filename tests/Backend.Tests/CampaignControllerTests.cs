@@ -12,8 +12,8 @@ using Xunit;
 
 namespace Backend.Tests
 {
-    /// <summary>One test a job of CampaignController, over HTTP on the service that scripts/test.sh starts.</summary>
-    public class JobTests
+    /// <summary>One test an endpoint of CampaignController, over HTTP on the service that scripts/test.sh starts.</summary>
+    public class CampaignControllerTests
     {
         static readonly HttpClient Http = new HttpClient { BaseAddress = new Uri(Environment.GetEnvironmentVariable("BACKEND_URL") ?? "http://127.0.0.1:8080/") };
         static int nextProduct = 1000;
@@ -67,7 +67,7 @@ namespace Backend.Tests
             Directory.GetFiles(Environment.GetEnvironmentVariable("MAIL_DIR")).Select(File.ReadAllText).Where(m => m.Contains("To: " + email)).ToArray();
 
         [Fact]
-        public async Task Job01CreateCampaignRefusesATakenName()
+        public async Task CreateCampaignRefusesATakenName()
         {
             string name = "Campaign " + Guid.NewGuid();
             var created = await Post("api/en/CreateCampaign", new { CampaignName = name, CampaignDesc = "d" });
@@ -76,7 +76,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job02UpdateCampaign()
+        public async Task UpdateCampaign()
         {
             int id = await NewCampaign();
             var updated = await Post("api/en/UpdateCampaign", new { CampaignId = id, CampaignName = "Renamed " + id, CampaignDesc = "New", validFrom = "2026-02-01", validTo = "2099-01-01", IsActive = false });
@@ -86,7 +86,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job03ListCampaignsPagedAndThoseWithProducts()
+        public async Task ListCampaignsPagedAndThoseWithProducts()
         {
             int withProduct = await NewCampaign();
             int withoutProduct = await NewCampaign();
@@ -101,7 +101,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job04OneCampaign()
+        public async Task OneCampaign()
         {
             int id = await NewCampaign();
             var campaign = (await Get("api/Campaign/" + id)).Body.Single();
@@ -110,7 +110,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job05RewardPointsCreditOnceAndMail()
+        public async Task RewardPointsCreditOnceAndMail()
         {
             int id = await NewCampaign();
             string email = Guid.NewGuid() + "@example.com";
@@ -125,7 +125,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job06ExtraRewardsOnlyOnAvailableCampaigns()
+        public async Task ExtraRewardsOnlyOnAvailableCampaigns()
         {
             int id = await NewCampaign();
             int expired = await NewCampaign("2026-01-02");
@@ -139,7 +139,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job07MappedRewardListPaged()
+        public async Task MappedRewardListPaged()
         {
             int first = await NewCampaign(), second = await NewCampaign();
             foreach (int id in new[] { first, second })
@@ -151,7 +151,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job08MapAProductOnce()
+        public async Task MapAProductOnce()
         {
             int campaign = await NewCampaign(), product = NewProduct();
             Assert.True((bool)(await Get($"api/en/CampaignProduct/1/{campaign}/{product}")).Body);
@@ -159,7 +159,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job09RemoveAMappedProduct()
+        public async Task RemoveAMappedProduct()
         {
             int campaign = await NewCampaign(), product = NewProduct();
             await Get($"api/en/CampaignProduct/1/{campaign}/{product}");
@@ -168,7 +168,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job10CampaignsWithProductCounts()
+        public async Task CampaignsWithProductCounts()
         {
             int campaign = await NewCampaign();
             await Get($"api/en/CampaignProduct/1/{campaign}/{NewProduct()}");
@@ -178,7 +178,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job11CampaignProductsWithPrices()
+        public async Task CampaignProductsWithPrices()
         {
             int campaign = await NewCampaign();
             int mug = NewProduct(", MinimumOrder, VATPercentage", ", 50, 25");
@@ -208,7 +208,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job12CustomersCampaigns()
+        public async Task CustomersCampaigns()
         {
             int campaign = await NewCampaign();
             await Post("api/en/Campaign/RewardPoints", new { UserId = 504, RewardPoints = 10, CampaignId = campaign, Email = "user@example.com" });
@@ -226,7 +226,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job13CreateBanner()
+        public async Task CreateBanner()
         {
             var banner = await NewBanner(Guid.NewGuid() + "@example.com");
             Assert.Equal(2500.50m, (decimal)banner["AnnualBudget"]);
@@ -234,7 +234,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job14BannerMaster()
+        public async Task BannerMaster()
         {
             NewProduct();
             var master = (await Get("api/en/Campaign/GetBannerMaster")).Body;
@@ -244,7 +244,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job15BannerList()
+        public async Task BannerList()
         {
             var first = await NewBanner(Guid.NewGuid() + "@example.com");
             var second = await NewBanner(Guid.NewGuid() + "@example.com");
@@ -254,7 +254,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public async Task Job16OneBanner()
+        public async Task OneBanner()
         {
             string email = Guid.NewGuid() + "@example.com";
             int id = (int)(await NewBanner(email))["BannerInfoId"];
